@@ -41,5 +41,14 @@ check "a wrong password writes no file" "[ ! -e $t/wrong.txt ] && grep -q Export
 out=$($svncode $url); rc=$?
 check "1 argument prints the usage" "[ $rc = 1 ] && [[ '$out' == Usage:* ]]"
 
+# listShortcuts on a folder with a shortcut, a file that is no link and a subfolder with another
+csharp -e 'var w = new System.IO.StreamWriter ("'$t/rows'");
+	System.Reflection.Assembly.LoadFrom ("002_ShortcutExtractor/bin/Debug/net48/ShortcutExtractor.exe").GetType ("ShortcutExtractor.ShortcutExtractor")
+	.GetMethod ("listShortcuts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+	.Invoke (null, new object[] { new System.IO.DirectoryInfo ("tests/shortcuts"), w }); w.Close ();' >/dev/null
+printf '%s\t%s\t%s\t%s\t%s\n' "$PWD/tests/shortcuts/a.lnk" 'C:\Tools\a.exe' 'C:\Tools\a.ico,2' 'Tool A' '-x "b c"' \
+	"$PWD/tests/shortcuts/sub/b.lnk" 'C:\b.exe' ,0 '' '' > $t/expected
+check "listShortcuts writes a row per shortcut" "diff $t/expected $t/rows"
+
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
