@@ -67,11 +67,11 @@ namespace IWshRuntimeLibrary
 			}
 			// Name, relative path, working dir, arguments and icon location, flagged 0x4 to 0x40
 			string[] strings = new string[5];
-			Encoding encoding = (flags & 0x80) != 0 ? Encoding.Unicode : Encoding.Default;
+			bool unicode = (flags & 0x80) != 0;
 			for (int i = 0; i < strings.Length; i++) {
 				if ((flags & (0x4 << i)) != 0) {
-					int size = BitConverter.ToUInt16 (link, at) * ((flags & 0x80) != 0 ? 2 : 1);
-					strings[i] = encoding.GetString (link, at + 2, size);
+					int size = BitConverter.ToUInt16 (link, at) * (unicode ? 2 : 1);
+					strings[i] = (unicode ? Encoding.Unicode : Encoding.Default).GetString (link, at + 2, size);
 					at += 2 + size;
 				}
 			}
