@@ -36,8 +36,8 @@ $svncode $url $t/2.txt & login ann; wait $!
 check "2 arguments ask the login" "cmp $t/2.txt $t/src/a.txt"
 $svncode $url $t/3.txt ann & login; wait $!
 check "3 arguments ask the password" "cmp $t/3.txt $t/src/a.txt"
-$svncode $url $t/wrong.txt ann wrong > $t/wrong.out
-check "a wrong password writes no file" "[ ! -e $t/wrong.txt ] && grep -q Export $t/wrong.out"
+$svncode $url $t/wrong.txt ann wrong > $t/wrong.out; rc=$?
+check "a wrong password fails with svn's error" "[ $rc = 1 ] && [ ! -e $t/wrong.txt ] && grep -q '^svn: E' $t/wrong.out"
 out=$($svncode $url); rc=$?
 check "1 argument prints the usage" "[ $rc = 1 ] && [[ '$out' == Usage:* ]]"
 

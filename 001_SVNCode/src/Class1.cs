@@ -16,4 +16,4 @@ else if(args.Length==4){userName=args[2];password=args[3];}
 										try{string fileToExport=args[0];string outputFile=args[1];
 using(var client=new SharpSvn.SvnClient()){client.Authentication.SslServerTrustHandlers += delegate(object sender,SharpSvn.Security.SvnSslServerTrustEventArgs e){e.Cancel=false;};
 if(auth)
-client.Authentication.DefaultCredentials = new System.Net.NetworkCredential(userName,password);client.Export(new Uri(fileToExport),outputFile);}}catch(Exception e){Console.WriteLine(e.StackTrace);}}}}
+client.Authentication.DefaultCredentials = new System.Net.NetworkCredential(userName,password);client.Export(new Uri(fileToExport),outputFile);}}catch(Exception e){Console.WriteLine(e.Message);Console.WriteLine(e.StackTrace);Environment.Exit(1);}}}}

@@ -51,16 +51,20 @@ namespace ShortcutExtractor
 			// StreamWriter overwrites any earlier shortcuts.txt; the directory must exist first,
 			// hence the Create above.
 			outputStream = new StreamWriter (userProfileDir + @"\" + AUTOMAP_DIRECTORY_NAME + @"\" + OUTPUT_FILE_NAME);
-			outputStream.WriteLine (programsDir);
-			outputStream.WriteLine (deskTopDirName);
-			// The two folder paths come first, then this header, so data rows start on the third
-			// line.
-			outputStream.WriteLine ("shortcut\ttarget\ticon\tdescription\targuments");
+			try {
+				outputStream.WriteLine (programsDir);
+				outputStream.WriteLine (deskTopDirName);
+				// The two folder paths come first, then this header, so data rows start on the third
+				// line.
+				outputStream.WriteLine ("shortcut\ttarget\ticon\tdescription\targuments");
 
-			listShortcuts (startMenuUserDir, outputStream);
-			listShortcuts (startMenuCommonDir, outputStream);
-
-			outputStream.Close ();
+				listShortcuts (startMenuUserDir, outputStream);
+				listShortcuts (startMenuCommonDir, outputStream);
+			}
+			finally
+			{
+				outputStream.Close ();
+			}
 		}
 
 		/// <summary>

@@ -37,7 +37,7 @@ namespace SharpSvn
 				string error = svn.StandardError.ReadToEnd ();
 				svn.WaitForExit ();
 				if (svn.ExitCode != 0)
-					throw new InvalidOperationException (error);
+					throw new InvalidOperationException (error.Trim ());
 			}
 			return true;
 		}
