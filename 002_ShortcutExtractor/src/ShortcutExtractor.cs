@@ -17,8 +17,6 @@ namespace ShortcutExtractor
 		
 		static void Main(string[] args)
 		{
-			int osMajorVersion = Environment.OSVersion.Version.Major;
-
 			string deskTopDirName = null;
 
 			// Get the Programs folder for the current user
