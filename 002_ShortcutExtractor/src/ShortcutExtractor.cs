@@ -17,7 +17,7 @@ namespace ShortcutExtractor
 		
 		static void Main(string[] args)
 		{
-			string deskTopDirName = null;
+			string commonProgramsDir = null;
 
 			// Get the Programs folder for the current user
 			string programsDir = Environment.GetFolderPath(
@@ -36,8 +36,8 @@ namespace ShortcutExtractor
 			SHGetSpecialFolderPath(IntPtr.Zero, commonStartMenuDir, CSIDL_COMMON_STARTMENU, false);
 			// CSIDL_COMMON_STARTMENU gives the Start Menu root, so Programs is appended to match
 			// the per-user folder.
-			deskTopDirName = commonStartMenuDir.ToString () + @"\Programs";
-			startMenuCommonDir = new DirectoryInfo(deskTopDirName);
+			commonProgramsDir = commonStartMenuDir.ToString () + @"\Programs";
+			startMenuCommonDir = new DirectoryInfo(commonProgramsDir);
 
 			// Create the automap directory in the user's home directory if it doesn't exist
 			DirectoryInfo automapDir = new DirectoryInfo (userProfileDir + "\\" + AUTOMAP_DIRECTORY_NAME);
@@ -51,7 +51,7 @@ namespace ShortcutExtractor
 			outputStream = new StreamWriter (userProfileDir + @"\" + AUTOMAP_DIRECTORY_NAME + @"\" + OUTPUT_FILE_NAME);
 			try {
 				outputStream.WriteLine (programsDir);
-				outputStream.WriteLine (deskTopDirName);
+				outputStream.WriteLine (commonProgramsDir);
 				// The two folder paths come first, then this header, so data rows start on the third
 				// line.
 				outputStream.WriteLine ("shortcut\ttarget\ticon\tdescription\targuments");
